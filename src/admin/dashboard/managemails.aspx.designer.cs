@@ -1,0 +1,7 @@
+namespace pridator.admin.dashboard
+{
+    public partial class managemails
+    {
+        protected global::System.Web.UI.WebControls.GridView gvMailMaster;
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using pridator.DAL;
+using System.Web.Security;
+
+namespace pridator
+{
+    public partial class login : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                loginBox.Visible = true;
+                verificationBox.Visible = false;
+            }
+        }
+
+        protected void btnGo_Click(object sender, EventArgs e)
+        {
+            string meter = txtMeter.Text.Trim();
+            if (meter.Length != 11) { lblError.Text = "Invalid meter number. Must be 11 digits only."; return; }
+            string mobile = Meters.GetMobileNumber(meter);
+            mobile = mobile.Trim();
+            if (mobile.Length != 10)
+            {
+                lblError.Text = "Invalid Meter Number. Contact Kestrel Energy.";
+                return;
+            }
+            int presize = mobile.Length > 4 ? 4 : (mobile.Length - 2);
+            Session["mobile"] = mobile;
+            string mobileMasked = mobile.Substring(0, mobile.Length - presize);
+            mobileMasked = mobileMasked.PadRight(mobile.Length, '*');
+            lblMobile.Text = "Enter last " + presize + " digit of your registered cell phone " + mobileMasked;
+            loginBox.Visible = false;
+            verificationBox.Visible = true;
+        }
+
+        protected void btnVerify_Click(object sender, EventArgs e)
+        {
+            string otp = txtOTP.Text.Trim();
+            if (otp.Length != 4)
+            {
+                lblOtpError.Text = "Invalid Mobile Number.";
+                return;
+            }
+
+            if (!string.IsNullOrEmpty(Session["mobile"] as string))
+            {
+                string mobile = Session["mobile"] as string;
+                if (mobile.EndsWith(otp))
+                {
+                    string meter = txtMeter.Text.Trim();
+                    Customer user = Meters.GetCustomerInfo(meter);
+                    Session["customer"] = user;
+                    FormsAuthentication.SetAuthCookie(user.mobile, false);
+                    Response.Redirect("~/dashboard/home.aspx");
+                    return;
+                }
+                lblOtpError.Text = "Invalid Last 4 digits.";
+                return;
+                
+            }
+            lblError.Text = "Session expired.";
+            lblOtpError.Text = "";
+            verificationBox.Visible = false;
+            loginBox.Visible = true;
+        }
+    }
+}
