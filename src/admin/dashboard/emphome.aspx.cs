@@ -22,7 +22,7 @@ namespace pridator.admin.dashboard
             if (aUser == null)
             {
                 if (cust != null)
-                    Response.Redirect("/dashboard/home.asp");
+                    Response.Redirect("/dashboard/home.aspx");
                 Response.Redirect("~/admin/emplogin.aspx");
                 return;
             }
