@@ -22,9 +22,9 @@ namespace pridator.admin.dashboard
             if (aUser == null)
             {
                 if (cust != null)
-                    Response.Redirect("/dashboard/home.asp");
+                    Response.Redirect("/dashboard/home.aspx");
                 else
-                    Response.Redirect("/admin/emphome.aspx");
+                    Response.Redirect("/admin/dashboard/emphome.aspx");
                 return;
             }
             if (IsPostBack == false)
