@@ -11,6 +11,12 @@ namespace pridator.admin.dashboard
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!IsPostBack)
+            {
+                MySQLDB mailMasterDB = new MySQLDB();
+                gvMailMaster.DataSource = mailMasterDB.GetDataTable("select * from tbl_mail_master order by createdon desc, tml_id desc;");
+                gvMailMaster.DataBind();
+            }
         }
     }
 }
