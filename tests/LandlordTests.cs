@@ -25,6 +25,8 @@ namespace pridator.Tests
             Assert.Equal("12 Long Street, Cape Town", b.Text("lblAddress"));
             Assert.Contains("0821234567", b.Html);
             Assert.Contains("thandi@acme.test", b.Html);
+            Assert.Equal("/dashboard/home.aspx", b.Get("/admin/dashboard/emphome.aspx").Url.AbsolutePath);
+            Assert.Equal("/dashboard/home.aspx", b.Get("/admin/dashboard/ledger.aspx?meter=10000000001").Url.AbsolutePath);
             b.Click("btnLogout");
             Assert.Equal("/login.aspx", b.Url.AbsolutePath);
             Assert.Equal("/login.aspx", b.Get("/dashboard/home.aspx").Url.AbsolutePath);

@@ -9,7 +9,7 @@ namespace pridator.Tests
         {
             Browser b = Employee().Get("/admin/manage.aspx");
             Assert.Contains("<td>3</td><td>2026-DEC</td><td>ayanda</td><td style=\"color:Red;\">Pending</td>", b.Html);
-            Assert.DoesNotContain("<option value=\"2026-DEC\">", b.Get("/admin/dashboard/emphome.aspx").Html);
+            Assert.DoesNotContain(">2026-DEC</option>", b.Get("/admin/dashboard/emphome.aspx").Html);
             b.Get("/admin/publish.aspx?id=3&action=1");
             Assert.Equal("/admin/manage.aspx", b.Url.AbsolutePath);
             Assert.Contains("<td>2026-DEC</td><td>ayanda</td><td style=\"color:Green;\">Published</td>", b.Html);
