@@ -1,5 +1,3 @@
-using System;
-
 namespace pridator.DAL
 {
     public class Employee
