@@ -16,9 +16,9 @@ mysql -e "CREATE DATABASE IF NOT EXISTS pridator;
   GRANT ALL ON pridator.* TO 'pridator'@'localhost', 'pridator'@'127.0.0.1';"
 mysql pridator < "$root/src/App_Data/pridator.sql"
 
-pkill -f 'smtpd -n -c DebuggingServer' || true
-pkill -f fastcgi-mono-server4 || true
-[ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
+for p in smtp fastcgi nginx; do
+  [ -f "$run/$p.pid" ] && kill "$(cat "$run/$p.pid")" 2>/dev/null || true
+done
 service nginx stop >/dev/null 2>&1 || true
 sleep 1
 
@@ -47,7 +47,9 @@ http {
 CONF
 
 setsid nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:2525 > "$run/smtp.log" 2>&1 &
+echo $! > "$run/smtp.pid"
 setsid nohup fastcgi-mono-server4 /applications=/:"$root/src/" /socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &
+echo $! > "$run/fastcgi.pid"
 nginx -c "$run/nginx.conf"
 
 for i in $(seq 120); do
