@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace pridator.Tests
@@ -24,6 +25,10 @@ namespace pridator.Tests
             Assert.Contains("<td>C001</td><td>thandi@acme.test</td><td>2026-NOV</td><td>Sent</td>", b.Html);
             Assert.DoesNotContain("C002", b.Click("btnEmailStatus").Html);
             Assert.Contains("<td>thandi@acme.test</td>", b.Html);
+            Browser tab = b.Tab();
+            b.Click("btnLogout");
+            Assert.Equal("/admin/emplogin.aspx", tab.Click("btnSendEmails").Url.AbsolutePath);
+            Assert.Single(Regex.Matches(Employee().Get("/admin/dashboard/managemails.aspx").Html, "<td>thandi@acme.test</td>"));
         }
     }
 }

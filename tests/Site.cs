@@ -35,10 +35,25 @@ namespace pridator.Tests
 
     public class Browser
     {
-        readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), ServerCertificateCustomValidationCallback = delegate { return true; } });
+        readonly HttpClient http;
         public Uri Url { get; private set; }
         public HttpStatusCode Status { get; private set; }
         public string Html { get; private set; }
+
+        public Browser() : this(new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), ServerCertificateCustomValidationCallback = delegate { return true; } }))
+        {
+        }
+
+        Browser(HttpClient http)
+        {
+            this.http = http;
+        }
+
+        // A second tab of this browser: the same cookies, a copy of the page it shows.
+        public Browser Tab()
+        {
+            return new Browser(http) { Url = Url, Html = Html };
+        }
 
         public Browser Get(string path)
         {

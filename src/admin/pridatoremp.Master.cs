@@ -14,7 +14,7 @@ namespace pridator.admin
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!this.IsPostBack)
+            if (!this.IsPostBack || this.Session["Employee"] == null)
             {
                 if (this.Session["Employee"] == null)
                 {
