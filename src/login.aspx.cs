@@ -30,6 +30,7 @@ namespace pridator
             }
             int presize = mobile.Length > 4 ? 4 : (mobile.Length - 2);
             Session["mobile"] = mobile;
+            Session["meter"] = meter;
             string mobileMasked = mobile.Substring(0, mobile.Length - presize);
             mobileMasked = mobileMasked.PadRight(mobile.Length, '*');
             lblMobile.Text = "Enter last " + presize + " digit of your registered cell phone " + mobileMasked;
@@ -51,7 +52,7 @@ namespace pridator
                 string mobile = Session["mobile"] as string;
                 if (mobile.EndsWith(otp))
                 {
-                    string meter = txtMeter.Text.Trim();
+                    string meter = Session["meter"] as string;
                     Customer user = Meters.GetCustomerInfo(meter);
                     Session["customer"] = user;
                     FormsAuthentication.SetAuthCookie(user.mobile, false);

@@ -30,6 +30,9 @@ namespace pridator.Tests
             b.Click("btnLogout");
             Assert.Equal("/login.aspx", b.Url.AbsolutePath);
             Assert.Equal("/login.aspx", b.Get("/dashboard/home.aspx").Url.AbsolutePath);
+            Browser tab = new Browser().Get("/login.aspx").Click("btnGo", "txtMeter=10000000001");
+            tab.Tab().Get("/login.aspx").Click("btnGo", "txtMeter=20000000001");
+            Assert.Equal("Pieter Naidoo", tab.Click("btnVerify", "txtOTP=4321").Text("lblName"));
         }
 
         [Fact]
