@@ -15,6 +15,7 @@ namespace pridator.Tests
             Assert.Equal("-110.00", b.Text("lblFinalBalance"));
             Assert.Contains("<td>2026-OCT</td><td>Recovery</td><td>60.00</td><td>-80.00</td>", b.Html);
             Assert.Equal("/admin/emplogin.aspx", new Browser().Get("/admin/dashboard/ledger.aspx?meter=10000000001").Url.AbsolutePath);
+            Assert.Equal("1000<0001", Employee().Get("/admin/dashboard/ledger.aspx?meter=1000%3C0001").Text("lblMeterNumber"));
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace pridator.admin.dashboard
                 if (Request.QueryString["meter"] != null)
                 {
                     var meterno = Request.QueryString["meter"];
-                    lblMeterNumber.Text = meterno;
+                    lblMeterNumber.Text = HttpUtility.HtmlEncode(meterno);
                     LoadLedger(meterno);
                     lblFinalBalance.Text = String.Format("{0:F2}", finalbal);
                     LoadReport(meterno);
