@@ -1,4 +1,5 @@
 using System;
+using MySql.Data.MySqlClient;
 using pridator.Models;
 using Xunit;
 
@@ -74,6 +75,13 @@ namespace pridator.Tests
             Assert.Equal("2026-NOV-1", stored.tvi_inv_no);
             Assert.Equal(11.50m, stored.tvi_monthly_incl);
             Assert.Equal("Baobab Rentals", stored.Profile.ContactName);
+            using (MySqlConnection dbCon = new MySqlConnection(Constants.ConnectionString))
+            using (MySqlCommand dbCmd = new MySqlCommand("delete from tbl_vat_invoices where tvi_inv_no='2026-NOV-1'", dbCon))
+            {
+                dbCon.Open();
+                dbCmd.ExecuteNonQuery();
+            }
+            Assert.Equal("2026-NOV-3", ClsVatInvoice.Get("C002", "2026-NOV").tvi_inv_no);
         }
     }
 }

@@ -40,7 +40,7 @@ CREATE TABLE IF NOT EXISTS tbl_account_ledger (
 
 CREATE TABLE IF NOT EXISTS tbl_vat_invoices (
   tvi_id INT AUTO_INCREMENT PRIMARY KEY,
-  tvi_control_id VARCHAR(50), tvi_batchno VARCHAR(20), tvi_inv_no VARCHAR(50), tvi_inv_date DATETIME,
+  tvi_control_id VARCHAR(50), tvi_batchno VARCHAR(20), tvi_inv_no VARCHAR(50) UNIQUE, tvi_inv_date DATETIME,
   tvi_monthly_incl DECIMAL(12,2), tvi_monthly_excl DECIMAL(12,2), tvi_monthly_vat DECIMAL(12,2),
   tvi_activation_incl DECIMAL(12,2), tvi_activation_excl DECIMAL(12,2), tvi_activation_vat DECIMAL(12,2),
   tvi_comp_name VARCHAR(200), tvi_address VARCHAR(500),

@@ -205,7 +205,7 @@ namespace pridator.Models
             {
                 using (MySqlConnection dbCon=new MySqlConnection(Constants.ConnectionString))
                 {
-                    string sQuery = "Select count(*) from tbl_vat_invoices where tvi_batchno=?tvi_batchno";
+                    string sQuery = "Select ifnull(max(cast(substring_index(tvi_inv_no, '-', -1) as unsigned)), 0) from tbl_vat_invoices where tvi_batchno=?tvi_batchno";
                     using (MySqlCommand dbCmd=new MySqlCommand(sQuery,dbCon))
                     {
                         dbCmd.Connection.Open();
