@@ -165,7 +165,7 @@ namespace pridator.DAL
         {
             if (glbTransaction == null || glbConnection == null)
             {
-                return -1;
+                throw new InvalidOperationException("No transaction has been started.");
             }
             MySqlCommand comm = new MySqlCommand(sql, glbConnection);
             comm.ExecuteNonQuery();
@@ -177,7 +177,7 @@ namespace pridator.DAL
         {
             if (glbTransaction == null || glbConnection == null)
             {
-                return -1;
+                throw new InvalidOperationException("No transaction has been started.");
             }
             MySqlCommand comm = new MySqlCommand(sql, glbConnection);
             AddParameters(comm, parameters);
@@ -382,7 +382,7 @@ namespace pridator.DAL
             try
             {
                 DataTable tables;
-                tables = GetDataTable("select NAME from SQLITE_MASTER where type='table' order by NAME;");
+                tables = GetDataTable("select table_name as NAME from information_schema.tables where table_schema=database() and table_type='BASE TABLE' order by NAME;");
                 foreach (DataRow table in tables.Rows)
                 {
                     ClearTable(table["NAME"].ToString());
