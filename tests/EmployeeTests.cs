@@ -34,6 +34,8 @@ namespace pridator.Tests
             Assert.DoesNotContain("20000000001", b.Html);
             b.Click("btnRefresh", "txtMeterNumber=99999999999");
             Assert.Equal("300.00", b.Text("lblTotalAmount"));
+            b.Get("/admin/publish.aspx?id=1&action=0").Get("/admin/publish.aspx?id=2&action=0").Get("/admin/dashboard/emphome.aspx");
+            Assert.Equal("0.00", b.Click("btnRefresh", "txtMeterNumber=10000000001").Text("lblTotalAmount"));
         }
 
         [Fact]

@@ -73,7 +73,10 @@ namespace pridator.Tests
             foreach (Match select in Regex.Matches(Html, "<select name=\"([^\"]*)\".*?</select>", RegexOptions.Singleline))
             {
                 Match option = Regex.Match(select.Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                form[select.Groups[1].Value] = option.Success ? option.Groups[1].Value : Regex.Match(select.Value, "<option value=\"([^\"]*)\"").Groups[1].Value;
+                if (!option.Success)
+                    option = Regex.Match(select.Value, "<option value=\"([^\"]*)\"");
+                if (option.Success)
+                    form[select.Groups[1].Value] = option.Groups[1].Value;
             }
             foreach (string field in fields)
                 form[Name(field.Substring(0, field.IndexOf('=')))] = field.Substring(field.IndexOf('=') + 1);

@@ -49,7 +49,7 @@ namespace pridator.admin.dashboard
 
         void LoadMAnalysisReport(Customer customer)
         {
-            string batch = cmbPaymentBatch.Items[cmbPaymentBatch.SelectedIndex].Text;
+            string batch = cmbPaymentBatch.SelectedValue;
             hfClientId.Value = customer.controlid;
             hfBatchNo.Value = batch;
             lblTotalMeters.Text = Meters.GetMetersCount(customer.controlid);
@@ -82,7 +82,7 @@ namespace pridator.admin.dashboard
 
         void LoadReport(Customer customer)
         {
-            string batch = cmbPaymentBatch.Items[cmbPaymentBatch.SelectedIndex].Text;
+            string batch = cmbPaymentBatch.SelectedValue;
             hfClientId.Value = customer.controlid;
             hfBatchNo.Value = batch;
             lblTotalMeters.Text = Meters.GetMetersCount(customer.controlid);
