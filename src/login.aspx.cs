@@ -3,6 +3,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using pridator.DAL;
 using System.Web.Security;
+using System.Web.Caching;
 
 namespace pridator
 {
@@ -50,8 +51,21 @@ namespace pridator
             if (!string.IsNullOrEmpty(Session["mobile"] as string))
             {
                 string mobile = Session["mobile"] as string;
+                int failures;
+                lock (Cache)
+                {
+                    failures = Cache["verify:" + mobile] as int? ?? 0;
+                    if (failures < 5)
+                        Cache.Insert("verify:" + mobile, failures + 1, null, DateTime.Now.AddMinutes(15), Cache.NoSlidingExpiration);
+                }
+                if (failures >= 5)
+                {
+                    lblOtpError.Text = "Too many attempts. Try again in 15 minutes.";
+                    return;
+                }
                 if (mobile.EndsWith(otp))
                 {
+                    Cache.Remove("verify:" + mobile);
                     string meter = Session["meter"] as string;
                     Customer user = Meters.GetCustomerInfo(meter);
                     Session["customer"] = user;

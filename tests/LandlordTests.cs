@@ -45,6 +45,11 @@ namespace pridator.Tests
             Assert.Equal("Invalid Mobile Number.", b.Click("btnVerify", "txtOTP=567").Text("lblOtpError"));
             Assert.Equal("Invalid Last 4 digits.", b.Click("btnVerify", "txtOTP=1234").Text("lblOtpError"));
             Assert.Equal("/login.aspx", b.Url.AbsolutePath);
+            Browser guess = new Browser().Get("/login.aspx").Click("btnGo", "txtMeter=40000000001");
+            for (int i = 0; i < 5; i++)
+                guess.Click("btnVerify", "txtOTP=" + (1000 + i));
+            Browser owner = new Browser().Get("/login.aspx").Click("btnGo", "txtMeter=40000000001");
+            Assert.Equal("Too many attempts. Try again in 15 minutes.", owner.Click("btnVerify", "txtOTP=0000").Text("lblOtpError"));
         }
     }
 }

@@ -6,10 +6,11 @@ INSERT INTO tbl_employee_master (tem_userid, tem_password, tem_name) VALUES ('ay
 INSERT INTO tbl_client_master (tcm_controlid, tcm_compname, tcm_contactperson, tcm_email, tcm_mobile, tcm_address, tcm_accountnumber) VALUES
   ('C001', 'Acme Flats', 'Thandi Mokoena', 'thandi@acme.test', '0821234567', '12 Long Street, Cape Town', '62001234'),
   ('C002', 'Baobab Rentals', 'Pieter Naidoo', '', '0837654321', '4 Main Road, Durban', '62005678'),
-  ('C003', 'Cedar Court', 'Lerato Khumalo', 'lerato@cedar.test', '', '9 Oak Avenue, Pretoria', '62009999');
+  ('C003', 'Cedar Court', 'Lerato Khumalo', 'lerato@cedar.test', '', '9 Oak Avenue, Pretoria', '62009999'),
+  ('C004', 'Dune Lofts', 'Sipho Zulu', '', '0845550000', '3 Beach Road, Gqeberha', '62004444');
 
 INSERT INTO tbl_meter_master (tmr_meter_number, tmr_controlid) VALUES
-  ('10000000001', 'C001'), ('10000000002', 'C001'), ('20000000001', 'C002'), ('30000000001', 'C003');
+  ('10000000001', 'C001'), ('10000000002', 'C001'), ('20000000001', 'C002'), ('30000000001', 'C003'), ('40000000001', 'C004');
 
 INSERT INTO tbl_report_master (trm_id, trm_report_id, createdby, trm_status, createdon) VALUES
   (1, '2026-OCT', 'ayanda', 1, '2026-10-31 18:00:00'),
