@@ -1,4 +1,4 @@
-<%@ Page Title="Home" Language="C#" MasterPageFile="~/pridator_V11/pridator_V11_Site.Master" %>
+<%@ Page Title="Home" Language="C#" MasterPageFile="~/Site.Master" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Welcome</h2>
 </asp:Content>
