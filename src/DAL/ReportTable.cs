@@ -40,7 +40,7 @@ namespace pridator.DAL
 
         static List<ReportTable> onlineVouchers;
 
-        public static List<ReportTable> GetAllEmployees()
+        public static List<ReportTable> GetOnlineVouchers()
         {
             if (onlineVouchers == null)
             {

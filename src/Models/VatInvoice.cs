@@ -224,7 +224,7 @@ namespace pridator.Models
             return strinvno;
         }
 
-        internal static DataTable GetVATTable(string vatMaster_id)
+        internal static DataTable GetVATTable(string batch_no)
         {
             DataTable invoiceList = new DataTable();
             try
@@ -235,7 +235,7 @@ namespace pridator.Models
                     using (MySqlCommand dbCmd=new MySqlCommand(sQuery,dbCon))
                     {
                         dbCmd.Connection.Open();
-                        dbCmd.Parameters.AddWithValue("?tvi_batchno", vatMaster_id);
+                        dbCmd.Parameters.AddWithValue("?tvi_batchno", batch_no);
                         using (MySqlDataAdapter dbAdapter =new MySqlDataAdapter(dbCmd))
                         {
                             dbAdapter.Fill(invoiceList);

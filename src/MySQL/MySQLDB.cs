@@ -15,7 +15,7 @@ namespace pridator.DAL
         private bool dbg;
         private MySqlConnection glbConnection;
         private MySqlTransaction glbTransaction;
-        public long lastInsetedId;
+        public long lastInsertedId;
 
         public MySQLDB(string connectionString)
         {
@@ -144,7 +144,7 @@ namespace pridator.DAL
             conn.Open();
             MySqlCommand comm = new MySqlCommand(sql, conn);
             comm.ExecuteNonQuery();
-            lastInsetedId = comm.LastInsertedId;
+            lastInsertedId = comm.LastInsertedId;
             conn.Close();
             return -1;
         }
@@ -156,7 +156,7 @@ namespace pridator.DAL
             MySqlCommand comm = new MySqlCommand(sql, conn);
             AddParameters(comm, parameters);
             comm.ExecuteNonQuery();
-            lastInsetedId = comm.LastInsertedId;
+            lastInsertedId = comm.LastInsertedId;
             conn.Close();
             return -1;
         }
@@ -169,7 +169,7 @@ namespace pridator.DAL
             }
             MySqlCommand comm = new MySqlCommand(sql, glbConnection);
             comm.ExecuteNonQuery();
-            lastInsetedId = comm.LastInsertedId;
+            lastInsertedId = comm.LastInsertedId;
             return -1;
         }
 
@@ -182,7 +182,7 @@ namespace pridator.DAL
             MySqlCommand comm = new MySqlCommand(sql, glbConnection);
             AddParameters(comm, parameters);
             comm.ExecuteNonQuery();
-            lastInsetedId = comm.LastInsertedId;
+            lastInsertedId = comm.LastInsertedId;
             return -1;
         }
 
@@ -418,7 +418,7 @@ namespace pridator.DAL
         /// <param name="fields">The fields to retrieve.</param>
         /// <param name="where">The where criteria to filter rows to apply.</param>
         /// <returns>KeyValuePair collection of fields requested and their values.</returns>
-        public Dictionary<String, String> FiledsByName(string tableName, String[] fields, string where)
+        public Dictionary<String, String> FieldsByName(string tableName, String[] fields, string where)
         {
             Dictionary<String, String> hash = new Dictionary<string, string>();
             string fieldsTxt = string.Empty;

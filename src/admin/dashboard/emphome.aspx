@@ -39,7 +39,7 @@
     </asp:Panel>
     <asp:MultiView ID="mvReports" runat="server" ActiveViewIndex="0">
         <asp:View ID="vReportNormal" runat="server">
-            <rsweb:ReportViewer ID="rptViewReoprt" runat="server" />
+            <rsweb:ReportViewer ID="rptViewReport" runat="server" />
         </asp:View>
         <asp:View ID="vReportMonthlyAnalysis" runat="server">
             <rsweb:ReportViewer ID="rptViewMonthlyAnalysis" runat="server" />

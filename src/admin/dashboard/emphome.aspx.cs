@@ -89,11 +89,11 @@ namespace pridator.admin.dashboard
             lblTotalAmount.Text = Meters.GetTotalAmount(customer.controlid, batch);
             lblTotalVouchers.Text = Meters.GetTotalVouchers(customer.controlid, batch);
             var dt = Meters.GetVouchers(customer.controlid, batch);
-            rptViewReoprt.LocalReport.ReportPath = Server.MapPath("/admin/rdlc/rptVoucherReport.rdlc");
-            rptViewReoprt.LocalReport.EnableHyperlinks = true;
+            rptViewReport.LocalReport.ReportPath = Server.MapPath("/admin/rdlc/rptVoucherReport.rdlc");
+            rptViewReport.LocalReport.EnableHyperlinks = true;
             try
             {
-                rptViewReoprt.LocalReport.DataSources.Clear();
+                rptViewReport.LocalReport.DataSources.Clear();
 
                 ReportDataSource rds = new ReportDataSource("dsVoucherReport", dt);
                 ReportParameter p1 = new ReportParameter("txtBatch", batch);
@@ -107,11 +107,11 @@ namespace pridator.admin.dashboard
                 url = url.Replace("emphome.aspx", "ledger.aspx?meter=");
                 ReportParameter p9 = new ReportParameter("txtLink", url);
                 
-                rptViewReoprt.LocalReport.SetParameters(new ReportParameter[] { p1, p2, p3, p5, p7, p8,p9 });
-                rptViewReoprt.LocalReport.DataSources.Add(rds);
+                rptViewReport.LocalReport.SetParameters(new ReportParameter[] { p1, p2, p3, p5, p7, p8,p9 });
+                rptViewReport.LocalReport.DataSources.Add(rds);
 
-                rptViewReoprt.Visible = true;
-                rptViewReoprt.LocalReport.Refresh();
+                rptViewReport.Visible = true;
+                rptViewReport.LocalReport.Refresh();
             }
             catch (Exception ex)
             {

@@ -26,7 +26,7 @@ namespace pridator.admin.dashboard
         protected global::System.Web.UI.WebControls.GridView dgvInvoice;
         protected global::System.Web.UI.WebControls.MultiView mvReports;
         protected global::System.Web.UI.WebControls.View vReportNormal;
-        protected global::Microsoft.Reporting.WebForms.ReportViewer rptViewReoprt;
+        protected global::Microsoft.Reporting.WebForms.ReportViewer rptViewReport;
         protected global::System.Web.UI.WebControls.View vReportMonthlyAnalysis;
         protected global::Microsoft.Reporting.WebForms.ReportViewer rptViewMonthlyAnalysis;
         protected global::System.Web.UI.WebControls.HiddenField hfClientId;

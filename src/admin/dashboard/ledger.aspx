@@ -4,5 +4,5 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <h2>Ledger of meter <asp:Label ID="lblMeterNumber" runat="server" /></h2>
     <p>Balance: <asp:Label ID="lblFinalBalance" runat="server" /></p>
-    <rsweb:ReportViewer ID="rptViewReoprt" runat="server" />
+    <rsweb:ReportViewer ID="rptViewReport" runat="server" />
 </asp:Content>

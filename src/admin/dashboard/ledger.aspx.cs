@@ -45,17 +45,17 @@ namespace pridator.admin.dashboard
         {
             try
             {
-                rptViewReoprt.LocalReport.ReportPath = Server.MapPath("/admin/rdlc/rptLedger.rdlc");
-                rptViewReoprt.LocalReport.DataSources.Clear();
+                rptViewReport.LocalReport.ReportPath = Server.MapPath("/admin/rdlc/rptLedger.rdlc");
+                rptViewReport.LocalReport.DataSources.Clear();
 
                 ReportDataSource rds = new ReportDataSource("dsLedger", dtLedger);
                 ReportParameter txtMeterNo = new ReportParameter("txtMeterNo", meter);
 
-                rptViewReoprt.LocalReport.SetParameters(new ReportParameter[] { txtMeterNo });
-                rptViewReoprt.LocalReport.DataSources.Add(rds);
+                rptViewReport.LocalReport.SetParameters(new ReportParameter[] { txtMeterNo });
+                rptViewReport.LocalReport.DataSources.Add(rds);
 
-                rptViewReoprt.Visible = true;
-                rptViewReoprt.LocalReport.Refresh();
+                rptViewReport.Visible = true;
+                rptViewReport.LocalReport.Refresh();
             }
             catch (Exception ex)
             {

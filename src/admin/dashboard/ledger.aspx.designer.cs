@@ -5,6 +5,6 @@ namespace pridator.admin.dashboard
         protected global::System.Web.UI.ScriptManager ScriptManager1;
         protected global::System.Web.UI.WebControls.Label lblMeterNumber;
         protected global::System.Web.UI.WebControls.Label lblFinalBalance;
-        protected global::Microsoft.Reporting.WebForms.ReportViewer rptViewReoprt;
+        protected global::Microsoft.Reporting.WebForms.ReportViewer rptViewReport;
     }
 }
