@@ -49,25 +49,25 @@ namespace pridator.DAL
                 {
                     tov_id = 1,
                     tov_tariff = "Recharger 1",
-                    tov_total = (decimal)30.0
+                    tov_total = 30m
                 });
                 onlineVouchers.Add(new ReportTable
                 {
                     tov_id = 2,
                     tov_tariff = "Recharger 2",
-                    tov_total = (decimal)60.0
+                    tov_total = 60m
                 });
                 onlineVouchers.Add(new ReportTable
                 {
                     tov_id = 3,
                     tov_tariff = "Recharger 3",
-                    tov_total = (decimal)90.0
+                    tov_total = 90m
                 });
                 onlineVouchers.Add(new ReportTable
                 {
                     tov_id = 4,
                     tov_tariff = "Recharger 4",
-                    tov_total = (decimal)190.0
+                    tov_total = 190m
                 });
 
             }
@@ -93,8 +93,8 @@ namespace pridator.DAL
                 vouchersAnalysis.Add(new AnalysisTable
                 {
                     batchno = "0000-AAA",
-                    amount = (decimal)0.00,
-                    units = (decimal)0.00
+                    amount = 0m,
+                    units = 0m
                 });
             }
             return vouchersAnalysis;

@@ -230,7 +230,7 @@ namespace pridator.DAL
                 foreach (KeyValuePair<string, string> val in data)
                 {
                     string name = "@p" + parameters.Count;
-                    vals += string.Format(" {0} = {1},", val.Key.ToString(), name);
+                    vals += string.Format(" {0} = {1},", val.Key, name);
                     parameters.Add(name, val.Value.ToString());
                 }
                 vals = vals.Substring(0, vals.Length - 1);
@@ -263,7 +263,7 @@ namespace pridator.DAL
                 foreach (KeyValuePair<string, string> val in data)
                 {
                     string name = "@p" + parameters.Count;
-                    vals += string.Format(" {0} = {1},", val.Key.ToString(), name);
+                    vals += string.Format(" {0} = {1},", val.Key, name);
                     parameters.Add(name, val.Value.ToString());
                 }
                 vals = vals.Substring(0, vals.Length - 1);
@@ -316,7 +316,7 @@ namespace pridator.DAL
             foreach (KeyValuePair<string, string> val in data)
             {
                 string name = "@p" + parameters.Count;
-                columns += string.Format(" {0},", val.Key.ToString());
+                columns += string.Format(" {0},", val.Key);
                 values += string.Format(" {0},", name);
                 parameters.Add(name, val.Value ?? string.Empty);
             }
@@ -352,7 +352,7 @@ namespace pridator.DAL
             foreach (KeyValuePair<string, string> val in data)
             {
                 string name = "@p" + parameters.Count;
-                columns += string.Format(" {0},", val.Key.ToString());
+                columns += string.Format(" {0},", val.Key);
                 values += string.Format(" {0},", name);
                 parameters.Add(name, val.Value ?? string.Empty);
             }

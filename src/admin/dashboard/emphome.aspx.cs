@@ -102,8 +102,7 @@ namespace pridator.admin.dashboard
                 ReportParameter p5 = new ReportParameter("txtAddress", customer.address);
                 ReportParameter p7 = new ReportParameter("txtEmail", customer.email);
                 ReportParameter p8 = new ReportParameter("txtContact", customer.mobile);
-                var httpContext = System.Web.HttpContext.Current;
-                var url = httpContext.Request.Url.AbsoluteUri;
+                var url = Request.Url.AbsoluteUri;
                 url = url.Replace("emphome.aspx", "ledger.aspx?meter=");
                 ReportParameter p9 = new ReportParameter("txtLink", url);
                 

@@ -12,7 +12,7 @@ namespace pridator.admin.dashboard
     public partial class ledger : System.Web.UI.Page
     {
         DataTable dtLedger;
-        decimal finalbal = (decimal)0.0;
+        decimal finalbal = 0m;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -73,7 +73,7 @@ namespace pridator.admin.dashboard
 
                 DataColumn col = new DataColumn("Balance", typeof(decimal));
                 dtLedger.Columns.Add(col);
-                decimal balance = (decimal)0.0;
+                decimal balance = 0m;
                 for (int i = 0; i < dtLedger.Rows.Count; i++)
                 {
                     DataRow dr = dtLedger.Rows[i];
